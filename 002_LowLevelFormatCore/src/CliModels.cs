@@ -86,3 +86,17 @@ public sealed record DeviceHealthSnapshot(
     string Source,
     IReadOnlyList<DeviceHealthEntry> Entries,
     string Notes);
+
+/// <summary>
+/// Unknown when no verdict was read; Failing when the drive reports or predicts failure.
+/// </summary>
+public enum DeviceHealthState
+{
+    Unknown,
+    Healthy,
+    Failing,
+}
+
+public interface IDeviceHealthInspector
+{
+}

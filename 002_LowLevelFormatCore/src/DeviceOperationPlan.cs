@@ -34,3 +34,19 @@ public sealed record DeviceOperationCompletion(
     double AverageBytesPerSecond,
     string Summary,
     string? FailureMessage = null);
+
+public enum DeviceOperationKind
+{
+    Wipe,
+    Trim,
+}
+
+/// <summary>
+/// Stopped follows DeviceOperationController.Stop; Failed comes with a FailureMessage.
+/// </summary>
+public enum DeviceOperationCompletionStatus
+{
+    Completed,
+    Stopped,
+    Failed,
+}

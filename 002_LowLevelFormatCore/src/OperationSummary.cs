@@ -8,3 +8,10 @@ public sealed record OperationSummary(
     string Description,
     bool Destructive,
     string WarningText);
+
+public enum OperationMode
+{
+    FullWipe,
+    QuickWipe,
+    Trim,
+}

@@ -11,7 +11,23 @@ public sealed partial class PhysicalDriveHealthInspector : IDeviceHealthInspecto
 {
 	#region ATA data classes
 
-	private sealed partial record AtaIdentifyInfo
+	private sealed partial record AtaIdentifyInfo(
+		string ModelNumber,
+		string SerialNumber,
+		string FirmwareRevision,
+		string AtaMajorVersionText,
+		string SataVersionText,
+		string? WorldWideName,
+		string RotationRateText,
+		string FormFactorText,
+		string LogicalSectorSizeText,
+		string PhysicalSectorSizeText,
+		string UserAddressableSectorsText,
+		string SmartSupportText,
+		string SecurityText,
+		string TrimSupportText,
+		string WriteCacheText,
+		string ReadLookAheadText)
 	{
 		/// <summary>
 		/// Shared placeholder for when identify data is unavailable: every text field is empty and

@@ -247,3 +247,78 @@ internal struct StorageProtocolDataDescriptor
     public int Size;
     public StorageProtocolSpecificData ProtocolSpecificData;
 }
+
+/// <summary>
+/// The eight ATA task-file registers, one byte each, in the order the drive reads them.
+/// </summary>
+internal struct IdeRegs
+{
+    public byte Features;
+    public byte SectorCount;
+    public byte SectorNumber;
+    public byte CylLow;
+    public byte CylHigh;
+    public byte DriveHead;
+    public byte Command;
+    public byte Reserved;
+}
+
+/// <summary>
+/// DataBufferOffset and SenseInfoOffset count from the start of this header, so the data and sense
+/// buffers follow it in the same allocation.
+/// </summary>
+internal struct ScsiPassThrough
+{
+    public ushort Length;
+    public byte ScsiStatus;
+    public byte PathId;
+    public byte TargetId;
+    public byte Lun;
+    public byte CdbLength;
+    public byte SenseInfoLength;
+    public byte DataIn;
+    public uint DataTransferLength;
+    public uint TimeOutValue;
+    public nuint DataBufferOffset;
+    public uint SenseInfoOffset;
+    [MarshalAs(UnmanagedType.ByValArray, SizeConst = 16)]
+    public byte[] Cdb;
+}
+
+/// <summary>
+/// DataBuffer points at caller memory that must stay pinned until the call returns.
+/// </summary>
+internal struct ScsiPassThroughDirect
+{
+    public ushort Length;
+    public byte ScsiStatus;
+    public byte PathId;
+    public byte TargetId;
+    public byte Lun;
+    public byte CdbLength;
+    public byte SenseInfoLength;
+    public byte DataIn;
+    public uint DataTransferLength;
+    public uint TimeOutValue;
+    public IntPtr DataBuffer;
+    public uint SenseInfoOffset;
+    [MarshalAs(UnmanagedType.ByValArray, SizeConst = 16)]
+    public byte[] Cdb;
+}
+
+/// <summary>
+/// ProtocolDataOffset counts from the start of this struct; the returned data follows it.
+/// </summary>
+internal struct StorageProtocolSpecificData
+{
+    public int ProtocolType;
+    public uint DataType;
+    public uint ProtocolDataRequestValue;
+    public uint ProtocolDataRequestSubValue;
+    public uint ProtocolDataOffset;
+    public uint ProtocolDataLength;
+    public uint FixedProtocolReturnData;
+    public uint ProtocolDataRequestSubValue2;
+    public uint ProtocolDataRequestSubValue3;
+    public uint ProtocolDataRequestSubValue4;
+}

@@ -82,3 +82,26 @@ internal struct UsbNodeConnectionInformationExV2
     public uint SupportedUsbProtocols;
     public uint Flags;
 }
+
+/// <summary>
+/// Byte-packed to the 18 bytes the device sends; the BCD fields hold versions as binary-coded
+/// decimal, and the I… fields are string descriptor indexes, zero when absent.
+/// </summary>
+[StructLayout(LayoutKind.Sequential, Pack = 1)]
+internal struct UsbDeviceDescriptor
+{
+    public byte Length;
+    public byte DescriptorType;
+    public ushort BcdUsb;
+    public byte DeviceClass;
+    public byte DeviceSubClass;
+    public byte DeviceProtocol;
+    public byte MaxPacketSize0;
+    public ushort IdVendor;
+    public ushort IdProduct;
+    public ushort BcdDevice;
+    public byte IManufacturer;
+    public byte IProduct;
+    public byte ISerialNumber;
+    public byte NumConfigurations;
+}
